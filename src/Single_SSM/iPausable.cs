@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace StateMachine.Single
+{
+    public interface iPausable
+    {
+        void StartPause();
+        void StopPause();
+    }
+}
