@@ -25,6 +25,10 @@ namespace StateMachine.Single.Tests {
             for (int i = 0; i < count; i++) { _scene.RunFrame(0.25f); }
         }
 
+        void Visit(SingleStateRunner runner, params StateNode[] nodes) {
+            foreach (StateNode node in nodes) { runner.ChangeStateTo(node); Frames(1); }
+        }
+
         [Fact]
         public void StarterEntersFirstNodeOnStartAndTimerMovesOnWhenUp() {
             SNP_EventHandler second = Node("second");
@@ -37,6 +41,18 @@ namespace StateMachine.Single.Tests {
             Assert.Equal(new[] { "enter first", "exit first" }, _log);
             Frames(1);
             Assert.Equal(new[] { "enter first", "exit first", "enter second" }, _log);
+        }
+
+        [Fact]
+        public void ChangeStateToLeavesAtOnceEntersNextFrameAndIgnoresASecondCallMeanwhile() {
+            SingleStateRunner runner = Add<SingleStateRunner>();
+            Visit(runner, Node("a"));
+
+            runner.ChangeStateTo(Node("b"));
+            runner.ChangeStateTo(Node("c"));
+            Assert.Equal(new[] { "enter a", "exit a" }, _log);
+            Frames(2);
+            Assert.Equal(new[] { "enter a", "exit a", "enter b" }, _log);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace StateMachine.Single {
 
             if (_stateSwitchRoutine == null) {
 
-                StartCoroutine(StateSwitcher(newNode));
+                _stateSwitchRoutine = StartCoroutine(StateSwitcher(newNode));
             }
         }
 
