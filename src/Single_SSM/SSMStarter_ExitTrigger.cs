@@ -8,19 +8,19 @@ namespace StateMachine.Single
         [SerializeField] StateExitTrigger _exitTrigger;
 
         private void OnEnable() {
-            SubscriberEvent(_targetRunner);
+            SubscribeEvent(_targetRunner);
         }
         private void OnDisable() {
-            DesubscriberEvent();
+            UnsubscribeEvent();
         }
 
-        protected virtual void SubscriberEvent(SingleStateRunner stateRunner) {
+        protected virtual void SubscribeEvent(SingleStateRunner stateRunner) {
             _exitTrigger.ExitEventInitiate(stateRunner);
         }
-        protected virtual void DesubscriberEvent() {
+        protected virtual void UnsubscribeEvent() {
             _exitTrigger.ExitEventTerminate();
         }
 
-        public void ResubscribeEvents() { SubscriberEvent(_targetRunner); }
+        public void ResubscribeEvents() { SubscribeEvent(_targetRunner); }
     }
 }
