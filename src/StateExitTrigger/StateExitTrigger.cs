@@ -12,14 +12,14 @@ namespace StateMachine.Single {
         SingleStateRunner targetRunner;
 
         /// <summary>
-        /// Called when a State Node begins its EnterState() method, and before the Node's onEnterState action is invoked.
+        /// Called when a State Node begins its EnterState() method, and before the Node's onStateEnter action is invoked.
         /// </summary>
         /// <param name="stateRunner">The State Machine attached to this StateExitTrigger's StateNode.</param>
         public virtual void ExitEventInitiate(SingleStateRunner stateRunner) {
             targetRunner = stateRunner;
         }
         /// <summary>
-        /// Called when a State Node begins its ExitState() method, and before the Node's onExitState action is invoked.
+        /// Called when a State Node begins its ExitState() method, and before the Node's onStateExit action is invoked.
         /// </summary>
         public virtual void ExitEventTerminate() {
             targetRunner = null;
